@@ -1,0 +1,28 @@
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+public abstract class Module
+{
+  private int id;
+  private string name;
+
+  protected Module(JObject json) {
+    // Both keys must be present; a missing "id" makes the int cast throw.
+    id = (int)json["id"];
+    name = (string)json["name"];
+  }
+
+  public static JObject jsonFromFile(string jsonPath) {
+    // The reader is never closed here, so the file handle stays open until collected.
+    StreamReader sr = File.OpenText(jsonPath);
+    return (JObject)JToken.ReadFrom(new JsonTextReader(sr));
+  }
+}
+
+[System.Serializable]
+public abstract class ModuleData
+{
+  protected ModuleData() {
+  }
+}
