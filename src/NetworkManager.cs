@@ -39,8 +39,8 @@ public abstract class NetworkManager {
 		hostID = NetworkTransport.AddHost(topology, 49611); // 49611 = client port
 		byte error;
 		// The connection completes asynchronously; connectedToMasterServer is only set once the
-		// ConnectEvent arrives in manageNetworkInputs.
-		masterServerID = NetworkTransport.Connect(hostID, "203.0.113.10", 49610, 0, out error); // Connect to master server
+		// ConnectEvent arrives in manageNetworkInputs. MASTER_SERVER, when set, overrides the address.
+		masterServerID = NetworkTransport.Connect(hostID, System.Environment.GetEnvironmentVariable("MASTER_SERVER") ?? "203.0.113.10", 49610, 0, out error); // Connect to master server
 	}
 	/// <summary>
 	/// Records the role locally and tells the master server: an int packet code followed by the
@@ -83,6 +83,7 @@ public abstract class NetworkManager {
 	    		Immortal.startGame();
 	    	} else {
 	    		Debug.Log("Client is connected");
+	    		clientIDs.Add(outConnectionID);
 	    	}
 	        break;
 	    // Someone has sent us a message
