@@ -67,6 +67,7 @@ namespace UnityEngine {
     internal GameObject copy() {
       GameObject copy = new GameObject();
       copy.transform.localScale = transform.localScale;
+      // The first component is the Transform that every GameObject makes for itself.
       foreach (Component component in components.Skip(1))
         copy.components.Add(component.copyTo(copy));
       foreach (Transform child in transform)
