@@ -28,9 +28,8 @@ public class Class
 
 	public static JObject jsonFromFile(string jsonPath)
 	{
-		// The reader is not disposed here, so the file handle stays open after loading.
-		StreamReader reader = File.OpenText(jsonPath);
-		return (JObject)JToken.ReadFrom (new JsonTextReader (reader));
+		using (StreamReader reader = File.OpenText(jsonPath))
+			return (JObject)JToken.ReadFrom (new JsonTextReader (reader));
 	}
 
 	public static Class[] loadClasses(string[] filenames, ClassType type)

@@ -158,8 +158,8 @@ public class GameController : MonoBehaviour {
         // Coordinate pairs are relative offsets accumulated into x and y; y is negated to flip
         // SVG's downward axis.
         if(sepDString[j].Contains(",")) {
-          // After a "c" command, only every third pair, the curve endpoint, is kept; control
-          // points are skipped.
+          // After a "c" command and until the next command, only every third pair, the curve
+          // endpoint, is kept; control points are skipped.
           if (tooMany) {
             ++count;
             if(count % 3 != 0) {
@@ -171,6 +171,7 @@ public class GameController : MonoBehaviour {
           y += -float.Parse(subPoints[1]);
           conbilder.addVertex(new Vertex(x,y));
         } else {
+          tooMany = false;
           switch (sepDString[j]) {
             case "L":
               // "L" takes absolute coordinates as two separate tokens, so both are consumed here.

@@ -14,9 +14,8 @@ public abstract class Module
   }
 
   public static JObject jsonFromFile(string jsonPath) {
-    // The reader is never closed here, so the file handle stays open until collected.
-    StreamReader sr = File.OpenText(jsonPath);
-    return (JObject)JToken.ReadFrom(new JsonTextReader(sr));
+    using (StreamReader sr = File.OpenText(jsonPath))
+      return (JObject)JToken.ReadFrom(new JsonTextReader(sr));
   }
 }
 

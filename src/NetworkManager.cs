@@ -95,6 +95,7 @@ public abstract class NetworkManager {
 	    case NetworkEventType.DisconnectEvent:  
 	    	if(outConnectionID == masterServerID) {
 	    		Debug.Log("Disconnected from master server");
+	    		connectedToMasterServer = false;
 	    	} else if(outConnectionID == serverID) {
 	    		Debug.Log("Disconnected from server");
 				// Clearing this lets connectToServer try again; connectedToServer stays as it was.
@@ -132,7 +133,8 @@ public abstract class NetworkManager {
 			return;
 		byte error;
 		serverID = NetworkTransport.Connect(hostID, ip, port, 0, out error);
-		connectingToServer = true;
+		// A connect refused at once sends no disconnect event, so it leaves no attempt pending.
+		connectingToServer = error == 0;
 	}
 
 	public static bool isServer() {return isAServer;}

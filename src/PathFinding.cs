@@ -131,9 +131,10 @@ public abstract class PathFinding {
         Segment sharedEdge = previousTriangle.edgeShared(currentTriangle);
         Vertex s;
         if (sharedEdge == null) {
-          // Triangles touching only at a corner contribute no shared edge, so sharedEdges can be
-          // shorter than the interior point count.
+          // Triangles touching only at a corner share that point alone, held as a zero-length edge
+          // so sharedEdges keeps one edge per interior point.
           previousTriangle.vertexShared(currentTriangle, out s);
+          sharedEdges.Add(new Segment(s, s));
         } else {
           Vertex potentialSharedPoint = sharedEdge.closestPointTo(straightLine);
           // Prefers where the straight line crosses the edge; otherwise the point nearest the
@@ -184,8 +185,6 @@ public abstract class PathFinding {
       finished = true;
       for(int i = 0; i < angles.Count; ++i) {
         int currentIndex = angles[i]._1;
-        // Removing the entry in this loop shifts later entries down, so the next index skips one.
-        angles.RemoveAt(i);
         if (currentIndex > 0 && currentIndex < pts.Count-1) {
           int indexBefore = currentIndex-1;
           for (int j=currentIndex-1; j >= 0; --j) {
@@ -213,6 +212,7 @@ public abstract class PathFinding {
 
           if (discard) {
             discards[currentIndex] = true;
+            angles.RemoveAt(i);
             finished = false;
             // Restarts the scan after each discard because neighbour indices change.
             break;

@@ -44,7 +44,7 @@ public class GameSceneTests : IClassFixture<GameScene> {
     Directory.CreateDirectory(System.IO.Path.Combine(folder, "Assets/Resources/Maps"));
     File.WriteAllText(System.IO.Path.Combine(folder, "Assets/Resources/Maps/map2.svg"),
       "<svg><g>" +
-      "<path d=\"m 10,10 5,0 L 40 10 c 1,1 2,2 0,20 3,3 4,4 -30,0 z\" style=\"fill:#123456\" />" +
+      "<path d=\"m 10,10 5,0 L 40 10 c 1,1 2,2 0,20 l -15,0 -15,0 z\" style=\"fill:#123456\" />" +
       "<path d=\"m 0,0 1,0 0,1 z\" style=\"stroke:none;fill:#35a481\" />" +
       "</g></svg>");
     List<MapPolygon> polygons;
@@ -55,10 +55,11 @@ public class GameSceneTests : IClassFixture<GameScene> {
       Environment.CurrentDirectory = Program.root;
     }
 
-    // Pairs are relative and y flips; L is absolute; of a curve's pairs only every third counts.
+    // Pairs are relative and y flips; L is absolute; of a curve's pairs only every third counts,
+    // until the next command.
     Set<Vertex> vertices = polygons[0].getSlicedPolygon().getVertices();
-    Assert.Equal(5, vertices.count());
-    Assert.All(new[] {new Vertex(10, -10), new Vertex(15, -10), new Vertex(40, -10), new Vertex(40, -30), new Vertex(10, -30)},
+    Assert.Equal(6, vertices.count());
+    Assert.All(new[] {new Vertex(10, -10), new Vertex(15, -10), new Vertex(40, -10), new Vertex(40, -30), new Vertex(25, -30), new Vertex(10, -30)},
                v => Assert.True(vertices.contains(v)));
     // An unknown fill falls back to the lowest terrain.
     Assert.Same(GameController.getTerrains()[0], polygons[0].getTerrain());

@@ -30,20 +30,22 @@ public class PlayerTests {
 
   [Fact]
   public void RightClickFindsASeaPathAndRefusesLand() {
-    List<string> output = Program.play("server", "wait 1", "rightclick 212 234", "click 512 484",
+    List<string> output = Program.play("server", "wait 1", "rightclick 212 234", "click 512 484", "rightclick 962 324",
                                        "rightclick 212 234", "rightclick 782 324", "rightclick 512 760");
     List<int> rights = Enumerable.Range(0, output.Count).Where(i => output[i] == "Right").ToList();
     List<string> lines = output.Where(line => line.StartsWith("DrawLine")).ToList();
 
-    Assert.Equal(4, rights.Count);
-    // Only the selected ship moves, so only the second order draws a path.
+    Assert.Equal(5, rights.Count);
+    // Around the island the bend north of the beach is dropped: the shortcut still clears it.
+    Assert.Equal(2, output.Skip(rights[0]).Take(rights[1] - rights[0]).Count(line => line.StartsWith("DrawLine")));
+    // Only the selected ship moves, so the first order draws no path.
     Assert.DoesNotContain(output.Take(rights[0]), line => line.StartsWith("DrawLine"));
     Assert.All(lines, line => Assert.EndsWith("RGBA(1, 0, 0, 1) for 2s", line));
     Assert.StartsWith("DrawLine (500.00, -200.00, -2.10) -> ", lines.First());
     Assert.Contains("-> (200.00, -450.00, -2.10)", lines.Last());
-    Assert.Contains("Warning: Path Not found", output.Skip(rights[1]).Take(rights[2] - rights[1]));
-    Assert.Contains("Warning: End point not in a triangle", output.Skip(rights[2]));
-    Assert.DoesNotContain(output.Skip(rights[1]), line => line.StartsWith("DrawLine"));
+    Assert.Contains("Warning: Path Not found", output.Skip(rights[2]).Take(rights[3] - rights[2]));
+    Assert.Contains("Warning: End point not in a triangle", output.Skip(rights[3]));
+    Assert.DoesNotContain(output.Skip(rights[2]), line => line.StartsWith("DrawLine"));
   }
 
   [Fact]
