@@ -24,7 +24,7 @@ public abstract class Converter {
 	public static IntPoint vectorToIntPoint (Vector2 point)
 	{
 		// The coordinate is scaled by 100 before being passed to IntPoint.
-		return new IntPoint ((double)(point.x * coeff), (double)(point.y * coeff));
+		return new IntPoint (point.x * coeff, point.y * coeff);
 	}
 
 	public static Vector3 mapToGameCoo(Vertex v, float z) {

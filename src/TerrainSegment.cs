@@ -12,7 +12,7 @@ public class TerrainSegment : Segment
 
 	public TerrainSegment(TerrainVertex firstPoint, TerrainVertex secondPoint) : base(firstPoint,secondPoint)
 	{
-		direction = ((Vertex)secondPoint - (Vertex)firstPoint).normalized();
+		direction = (secondPoint - firstPoint).normalized();
 		length = firstPoint.distance(secondPoint);
 		v1 = firstPoint;
 		v2 = secondPoint;

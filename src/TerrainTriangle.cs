@@ -30,27 +30,27 @@ public class TerrainTriangle : Triangle
 	/// </summary>
 	public void link(TerrainSegment s)
 	{
-		if (s.getFirstPoint() == (Vertex)v1 && s.getSecondPoint() == (Vertex)v2)
+		if (s.getFirstPoint() == v1 && s.getSecondPoint() == v2)
 		{
 			s1 = s;
 		} 
-		else if (s.getFirstPoint() == (Vertex)v2 && s.getSecondPoint() == (Vertex)v1) 
+		else if (s.getFirstPoint() == v2 && s.getSecondPoint() == v1) 
 		{
 			s1 = s;
 		} 
-		else if (s.getFirstPoint() == (Vertex)v2 && s.getSecondPoint() == (Vertex)v3) 
+		else if (s.getFirstPoint() == v2 && s.getSecondPoint() == v3) 
 		{
 			s2 = s;
 		}
-		else if (s.getFirstPoint() == (Vertex)v3 && s.getSecondPoint() == (Vertex)v2) 
+		else if (s.getFirstPoint() == v3 && s.getSecondPoint() == v2) 
 		{
 			s2 = s;
 		}
-		else if (s.getFirstPoint() == (Vertex)v3 && s.getSecondPoint() == (Vertex)v1) 
+		else if (s.getFirstPoint() == v3 && s.getSecondPoint() == v1) 
 		{
 			s3 = s;
 		}
-		else if (s.getFirstPoint() == (Vertex)v1 && s.getSecondPoint() == (Vertex)v3) 
+		else if (s.getFirstPoint() == v1 && s.getSecondPoint() == v3) 
 		{
 			s3 = s;
 		} 

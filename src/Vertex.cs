@@ -53,7 +53,7 @@ public class Vertex
 	}
 
 	public DoublePoint getDoublePoint() {
-		return new DoublePoint ((double)x(), (double)y ());
+		return new DoublePoint (x(), y ());
 	}
 
 	public float x() {

@@ -19,7 +19,7 @@ public class VolumeTerrain
 			for(int j = 0 ; j < Constants.GRIDE_SIZE; j ++){
 				float x = GameController.minX + i*(GameController.maxX - GameController.minX)/Constants.GRIDE_SIZE;
 				float y = GameController.minY + j*(GameController.maxY - GameController.minY)/Constants.GRIDE_SIZE;
-				Vertex v = new Vertex((double) x, (double) y);
+				Vertex v = new Vertex(x, y);
 				float z = GameController.altitudeAt(v);
 				// Altitude is stored as negative z, so higher ground points toward the camera
 				// along -z.
