@@ -8,8 +8,8 @@ public class Buffer {
   private byte[] array;
 
   public Buffer() {
-    // Fixed 1024 bytes; writes past the end throw rather than grow.
-    array = new byte[1024];
+    // Fixed BUFFER_SIZE bytes; writes past the end throw rather than grow.
+    array = new byte[Constants.BUFFER_SIZE];
     index = 0;
   }
 

@@ -72,8 +72,7 @@ public class CheesePolygon {
     /// </summary>
     public Polygon toNetPoly() {
         var polygon = new Polygon();
-        var contour = this.contour.toNetContour();
-        polygon.Add(contour, false);
+        polygon.Add(contour.toNetContour(), false);
         foreach (var hole in holes)
             polygon.Add(hole.toNetContour(), true);
         return polygon;

@@ -57,8 +57,7 @@ public class Contour {
         for (int i = 0; i < vertices.Count; i++) {
             list.Add(new TriangleNet.Geometry.Vertex(vertices[i].getIntPoint().X, vertices[i].getIntPoint().Y));
         }
-        var contour = new TriangleNet.Geometry.Contour(list);
-        return contour;
+        return new TriangleNet.Geometry.Contour(list);
     }
     public List<ClipperLib.IntPoint> getPath() {
         var path = new List<ClipperLib.IntPoint>();

@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour {
 
     genMap(polygons);
 
-    VolumeTerrain volterrain = new VolumeTerrain();
+    new VolumeTerrain();
 
     loadModules();
 

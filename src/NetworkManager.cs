@@ -61,12 +61,11 @@ public abstract class NetworkManager {
 	/// </summary>
 	public static void manageNetworkInputs() {
 		int outHostID, outConnectionID, outChannelID, outSize;
-		// Messages larger than 1024 bytes do not fit this receive buffer.
-		byte[] buffer = new byte[1024];
-		int bufferSize = 1024;
+		// Messages larger than BUFFER_SIZE bytes do not fit this receive buffer.
+		byte[] buffer = new byte[Constants.BUFFER_SIZE];
 		byte error;
 		NetworkEventType envelope = NetworkTransport.Receive (out outHostID, out outConnectionID, out outChannelID, 
-			buffer, bufferSize, out outSize, out error);
+			buffer, Constants.BUFFER_SIZE, out outSize, out error);
 	    switch (envelope) {
 	    // Someone has connected
 	    case NetworkEventType.ConnectEvent:   
@@ -110,8 +109,7 @@ public abstract class NetworkManager {
 	/// sender wrote them. Unknown codes are ignored.
 	/// </summary>
 	private static void decode(Buffer buffer) {
-		int dat = buffer.readInt();
-		PacketCode packetCode = (PacketCode) dat;
+		PacketCode packetCode = (PacketCode) buffer.readInt();
 		switch (packetCode) {
 			case PacketCode.Message:
 				string msg = buffer.readString();

@@ -32,8 +32,7 @@ public class TerrainVertex : Vertex
 
 	public override int GetHashCode()
 	{
-		Vector2 a = this.vec;
-		return (int)(Mathf.Round(a.x) * 10000 + Mathf.Round(this.vec.y));
+		return (int)(Mathf.Round(this.vec.x) * 10000 + Mathf.Round(this.vec.y));
 	}
 
 }

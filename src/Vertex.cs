@@ -43,8 +43,7 @@ public class Vertex
 	}
 
 	public Vector3 getVector3(float z) {
-		Vector2 a = this.vec;
-		return new Vector3(a.x, vec.y, z);
+		return new Vector3(vec.x, vec.y, z);
 	}
 
 	public IntPoint getIntPoint()
