@@ -148,7 +148,7 @@ public class GameController : MonoBehaviour {
     for (int i = 0; i < group.ChildNodes.Count; ++i) {
       string dString = group.ChildNodes[i].Attributes["d"].InnerText;
 
-      ContourBuilder conbilder = new ContourBuilder();
+      ContourBuilder contourBuilder = new ContourBuilder();
 
       string[] sepDString = dString.Split(whitespaceSeperators);
       float x = 0, y = 0;
@@ -169,7 +169,7 @@ public class GameController : MonoBehaviour {
           string[] subPoints = sepDString[j].Split(commaSeperators);
           x += float.Parse(subPoints[0]);
           y += -float.Parse(subPoints[1]);
-          conbilder.addVertex(new Vertex(x,y));
+          contourBuilder.addVertex(new Vertex(x,y));
         } else {
           tooMany = false;
           switch (sepDString[j]) {
@@ -177,7 +177,7 @@ public class GameController : MonoBehaviour {
               // "L" takes absolute coordinates as two separate tokens, so both are consumed here.
               x = float.Parse(sepDString[++j]);
               y = -float.Parse(sepDString[++j]);
-              conbilder.addVertex(new Vertex(x, y));
+              contourBuilder.addVertex(new Vertex(x, y));
               break;
             case "c":
               tooMany = true;
@@ -187,8 +187,8 @@ public class GameController : MonoBehaviour {
         }
       }
 
-      for (int j = 0; j < conbilder.count(); ++j) {
-        x = conbilder.pointAt(j).x(); y = conbilder.pointAt(j).y();
+      for (int j = 0; j < contourBuilder.count(); ++j) {
+        x = contourBuilder.pointAt(j).x(); y = contourBuilder.pointAt(j).y();
         // Widens the global map bounds, which persist across every parsed path.
         if (x < minX) minX = x;
         if (x > maxX) maxX = x;
@@ -204,14 +204,14 @@ public class GameController : MonoBehaviour {
           string color = sepStyle[j].Remove(0, "fill:".Length);
           for (int k = 0; k < terrains.Count; ++k) {
             if(terrains[k].getColor() == color) {
-              polygon = new MapPolygon(conbilder.build(), terrains[k]);
+              polygon = new MapPolygon(contourBuilder.build(), terrains[k]);
             }
           }
         }
       }
       // Paths whose fill matches no terrain fall back to the first, lowest terrain.
       if (polygon == null) {
-        polygon = new MapPolygon(conbilder.build(), terrains[0]);
+        polygon = new MapPolygon(contourBuilder.build(), terrains[0]);
       }
       polygons.Add(polygon);
     }

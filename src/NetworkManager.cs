@@ -64,9 +64,9 @@ public abstract class NetworkManager {
 		// Messages larger than BUFFER_SIZE bytes do not fit this receive buffer.
 		byte[] buffer = new byte[Constants.BUFFER_SIZE];
 		byte error;
-		NetworkEventType envelope = NetworkTransport.Receive (out outHostID, out outConnectionID, out outChannelID, 
+		NetworkEventType networkEvent = NetworkTransport.Receive (out outHostID, out outConnectionID, out outChannelID, 
 			buffer, Constants.BUFFER_SIZE, out outSize, out error);
-	    switch (envelope) {
+	    switch (networkEvent) {
 	    // Someone has connected
 	    case NetworkEventType.ConnectEvent:   
 	    	// Connections are told apart by connection ID; any other ID is treated as an incoming

@@ -191,11 +191,11 @@ public class Segment
 		float sd = Math.Abs(s) <= 0.00001 ? 0 : s / detS;
 		float td = Math.Abs(t) <= 0.00001 ? 0 : t / detT;
 
-		Vector2 p1Pp2 = p1 + sd * segment1;
+		Vector2 pointOnFirst = p1 + sd * segment1;
 		Vector2 dist = diff + sd * segment1 - td * segment2;
 		// The distance returned is squared (sqrMagnitude), so callers comparing it against a
 		// tolerance are comparing squared lengths.
-		return new Tuple<Vector2, float>(p1Pp2, dist.sqrMagnitude);
+		return new Tuple<Vector2, float>(pointOnFirst, dist.sqrMagnitude);
 	}
 
 	/// <summary>

@@ -94,10 +94,10 @@ public class TerrainTriangle : Triangle
 
 	private void addNeighborgs(TerrainSegment segment)
 	{
-		TerrainTriangle middle = segment.getOther(this);
-		if (middle != null)
+		TerrainTriangle neighborg = segment.getOther(this);
+		if (neighborg != null)
 		{
-			this.neighborgs.Add(middle);
+			this.neighborgs.Add(neighborg);
 		}
 	}
 

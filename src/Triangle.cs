@@ -5,25 +5,25 @@ using UnityEngine;
 public class Triangle
 {
 
-	protected Vertex g;
-	protected Vertex h;
-	protected Vertex m;
+	protected Vertex firstPoint;
+	protected Vertex secondPoint;
+	protected Vertex thirdPoint;
 	protected List<Segment> segments;
 
 	public Triangle(Vertex v1, Vertex v2, Vertex v3)
 	{
-		this.g = v1;
-		this.h = v2;
-		this.m = v3;
+		this.firstPoint = v1;
+		this.secondPoint = v2;
+		this.thirdPoint = v3;
 		createSegments();
 	}
 
 	private void createSegments()
 	{
 		this.segments = new List<Segment>();
-		this.segments.Add(new Segment(this.g,this.h));
-		this.segments.Add(new Segment(this.h,this.m));
-		this.segments.Add(new Segment(this.m,this.g));
+		this.segments.Add(new Segment(this.firstPoint,this.secondPoint));
+		this.segments.Add(new Segment(this.secondPoint,this.thirdPoint));
+		this.segments.Add(new Segment(this.thirdPoint,this.firstPoint));
 	}
 
 	/// <summary>
@@ -36,15 +36,15 @@ public class Triangle
 		{
 			if (index == 0)
 			{
-				return this.g;
+				return this.firstPoint;
 			}
 			if (index == 1)
 			{
-				return this.h;
+				return this.secondPoint;
 			}
 			if (index == 2)
 			{
-				return this.m;
+				return this.thirdPoint;
 			}
 			return null;
 		}
@@ -56,9 +56,9 @@ public class Triangle
 	public Contour getContour()
 	{
 		ContourBuilder builder = new ContourBuilder();
-		builder.addVertex(this.g);
-		builder.addVertex(this.h);
-		builder.addVertex(this.m);
+		builder.addVertex(this.firstPoint);
+		builder.addVertex(this.secondPoint);
+		builder.addVertex(this.thirdPoint);
 		return builder.build();
 	}
 
@@ -74,9 +74,9 @@ public class Triangle
 	public bool isPointInside(Vertex p)
 	{
 		
-		bool b1 = sign (p.getVector(), this.g.getVector(), this.h.getVector()) < 0.0f;
-		bool b2 = sign (p.getVector(), this.h.getVector(), this.m.getVector()) < 0.0f;
-		bool b3 = sign (p.getVector(), this.m.getVector(), this.g.getVector()) < 0.0f;
+		bool b1 = sign (p.getVector(), this.firstPoint.getVector(), this.secondPoint.getVector()) < 0.0f;
+		bool b2 = sign (p.getVector(), this.secondPoint.getVector(), this.thirdPoint.getVector()) < 0.0f;
+		bool b3 = sign (p.getVector(), this.thirdPoint.getVector(), this.firstPoint.getVector()) < 0.0f;
 		
 		return ((b1 == b2) && (b2 == b3));
 	}
@@ -107,50 +107,50 @@ public class Triangle
 		// When no vertex is shared, shared is set to a vertex holding NaN coordinates instead of
 		// null.
 		shared = new Vertex(new Vector2(Single.NaN,Single.NaN));
-		if (this.g == other.g)
+		if (this.firstPoint == other.firstPoint)
 		{
 			result = true;
-			shared = this.g;
+			shared = this.firstPoint;
 		}
-		else if (this.g == other.h)
+		else if (this.firstPoint == other.secondPoint)
 		{
 			result = true;
-			shared = this.g;
+			shared = this.firstPoint;
 		}
-		else if (this.g == other.m)
+		else if (this.firstPoint == other.thirdPoint)
 		{
 			result = true;
-			shared = this.g;
+			shared = this.firstPoint;
 		} 
-		else if(this.h == other.g)
+		else if(this.secondPoint == other.firstPoint)
 		{
 			result = true;
-			shared = this.h;
+			shared = this.secondPoint;
 		}
-		else if (this.h == other.h)
+		else if (this.secondPoint == other.secondPoint)
 		{
 			result = true;
-			shared = this.h;
+			shared = this.secondPoint;
 		}
-		else if (this.h == other.m)
+		else if (this.secondPoint == other.thirdPoint)
 		{
 			result = true;
-			shared = this.h;
+			shared = this.secondPoint;
 		}
-		else if(this.m == other.g)
+		else if(this.thirdPoint == other.firstPoint)
 		{
 			result = true;
-			shared = this.m;
+			shared = this.thirdPoint;
 		}
-		else if (this.m == other.h)
+		else if (this.thirdPoint == other.secondPoint)
 		{
 			result = true;
-			shared = this.m;
+			shared = this.thirdPoint;
 		}
-		else if (this.m == other.m)
+		else if (this.thirdPoint == other.thirdPoint)
 		{
 			result = true;
-			shared = this.m;
+			shared = this.thirdPoint;
 		}
 		return result;
 	}

@@ -7,11 +7,11 @@ public class VolumeTerrain
 
 	public VolumeTerrain()
 	{
-		GameObject mesh = new GameObject();
-		MeshRenderer renderer = mesh.AddComponent(typeof(MeshRenderer)) as MeshRenderer;
+		GameObject gameObject = new GameObject();
+		MeshRenderer renderer = gameObject.AddComponent(typeof(MeshRenderer)) as MeshRenderer;
 		renderer.material = GameController.defaultMaterial;
 		renderer.enabled = false;
-		filter = (mesh.AddComponent(typeof(MeshFilter)) as MeshFilter);
+		filter = gameObject.AddComponent(typeof(MeshFilter)) as MeshFilter;
 		List<Vector3> vertices = new List<Vector3>();
 		// The grid spans from min up to one step short of max: i runs to GRIDE_SIZE-1, with a step
 		// of range/GRIDE_SIZE.
@@ -39,10 +39,10 @@ public class VolumeTerrain
 				triangles.Add(i*Constants.GRIDE_SIZE + (j+1));
 			}
 		}
-		Mesh meshMesh = new Mesh();
-		meshMesh.vertices = vertices.ToArray();
-		meshMesh.triangles = triangles.ToArray();
-		meshMesh.RecalculateNormals();
-		filter.mesh = meshMesh;
+		Mesh mesh = new Mesh();
+		mesh.vertices = vertices.ToArray();
+		mesh.triangles = triangles.ToArray();
+		mesh.RecalculateNormals();
+		filter.mesh = mesh;
 	}
 }

@@ -23,18 +23,18 @@ public static class MasterServer {
     while (true) {
       int outHostID, connectionID, outChannelID, size;
       byte error;
-      NetworkEventType envelope = NetworkTransport.Receive(out outHostID, out connectionID, out outChannelID, bytes,
+      NetworkEventType networkEvent = NetworkTransport.Receive(out outHostID, out connectionID, out outChannelID, bytes,
         bytes.Length, out size, out error);
-      if (envelope == NetworkEventType.Nothing) {
+      if (networkEvent == NetworkEventType.Nothing) {
         Thread.Sleep(10);
         continue;
       }
       string address;
       int port;
       NetworkTransport.GetConnectionInfo(hostID, connectionID, out address, out port, out error);
-      if (envelope == NetworkEventType.ConnectEvent)
+      if (networkEvent == NetworkEventType.ConnectEvent)
         Console.WriteLine("Connection " + connectionID + " from " + address + ":" + port);
-      if (envelope != NetworkEventType.DataEvent)
+      if (networkEvent != NetworkEventType.DataEvent)
         continue;
 
       Buffer packet = new Buffer(bytes);
