@@ -101,7 +101,7 @@ public class Contour {
     }
     /// <summary>
     /// Keeps halving any edge longer than MAX_DISTANCE_IN_CONTOUR and restarts after each insert.
-    /// With a limit of 10, an edge of length 25 becomes four edges of 6.25.
+    /// With the limit of 9, an edge of length 25 becomes four edges of 6.25.
     /// </summary>
     public Contour cutLongEdges() {
         var vertices = new List<Vertex>(this.vertices);

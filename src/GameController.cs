@@ -99,7 +99,7 @@ public class GameController : MonoBehaviour {
 		}
 
 		if (Input.GetAxis("Zoom") != 0) {
-			// Zoom axis 0.1 with ZOOM_SPEED 1 gives scale 0.9, shrinking the view by ten percent.
+			// Zoom axis 0.1 with ZOOM_SPEED 0.9 gives scale 0.91, shrinking the view by nine percent.
 			float scale = 1 - Input.GetAxis("Zoom") * Constants.ZOOM_SPEED;
       camera.orthographicSize *= scale;
       // Re-anchors the camera so the point under the cursor stays put while zooming.
@@ -318,8 +318,8 @@ public class GameController : MonoBehaviour {
       }
       if (minDistance >= Constants.MAX_DISTANCE_SLOPE) return mp.getTerrain().getAltitude();
       else {
-        // With MAX_DISTANCE_SLOPE 100 and distance 25, the factor is 0.75, so altitudes 0 and 100
-        // give 75.
+        // With MAX_DISTANCE_SLOPE 10000 and distance 2500, the factor is 0.75, so altitudes 0 and
+        // 100 give 75.
         float distanceFactor = (Constants.MAX_DISTANCE_SLOPE - minDistance) / Constants.MAX_DISTANCE_SLOPE;
         return distanceFactor * higherTerrain.getAltitude() + (1 - distanceFactor) * mp.getTerrain().getAltitude();
       }
